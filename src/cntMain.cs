@@ -569,7 +569,9 @@ namespace VelvaVia
             //	 extract the files to a subfolder titled t_zip
             //
             //------------------------------------------------------
-            string tempFolder = BW_dest + "\\t_zip\\";
+            // "E:\t_zip\" on Windows. The separator is the system's, since Mono does not map a
+            // backslash in a path that starts with a drive letter.
+            string tempFolder = BW_dest + Path.DirectorySeparatorChar + "t_zip" + Path.DirectorySeparatorChar;
 
             // Removes a folder left by an earlier run, whose files would make extraction fail.
             if (Directory.Exists(tempFolder))
