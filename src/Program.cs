@@ -15,6 +15,24 @@ namespace VelvaVia
             // Both calls must come before any window or control is created.
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(MainWindow());
+        }
+
+        /// <summary>
+        /// The program's window around cntMain, titled with the program's name and the control's
+        /// Text. The control starts collapsed just below its progress bar; the window follows its
+        /// size, so it grows while HelpWizard shows the install guide.
+        /// </summary>
+        internal static Form MainWindow()
+        {
+            cntMain main = new cntMain();
+            main.Height = 240;
+            Form window = new Form();
+            window.Text = Application.ProductName + main.Text;
+            window.AutoSize = true;
+            window.AutoSizeMode = AutoSizeMode.GrowAndShrink;
+            window.Controls.Add(main);
+            return window;
         }
     }
 }
