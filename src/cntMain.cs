@@ -532,7 +532,7 @@ namespace VelvaVia
             {
                 ShowHelpItem(++helpPos);
                 btnHelpLast.Enabled = helpPos > 0;
-                btnHelpNext.Text = (helpPos < imageList1.Images.Count - 1) ? "Next>" : "Finish";
+                btnHelpNext.Text = (helpPos < total - 1) ? "Next>" : "Finish";
             }
             else
             {
