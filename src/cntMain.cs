@@ -81,6 +81,23 @@ namespace VelvaVia
         //------------------------------------------------------
         private void CopyFromServer()
         {
+            // The server's folder comes from the program's .config file; empty means no server.
+            string sServer = System.Configuration.ConfigurationManager.AppSettings["ReleaseServerFolder"];
+            if (NetworkLikelyAvailable() && !string.IsNullOrEmpty(sServer) && Directory.Exists(sServer))
+            {
+                string sLocal = Path.Combine(Directory.GetCurrentDirectory(), "ReleaseZIPs");
+                Directory.CreateDirectory(sLocal);
+                // Only ZIPs that ReleaseZIPs lacks are copied; those already there stay as they are.
+                foreach (string sZip in Directory.GetFiles(sServer, "*.zip"))
+                {
+                    string sDest = Path.Combine(sLocal, Path.GetFileName(sZip));
+                    if (!File.Exists(sDest))
+                        File.Copy(sZip, sDest);
+                }
+            }
+
+            // Shows the current choice, so that cntMain_Shown opens the selector when there is none.
+            LoadLatestVersion();
         }
 
         //------------------------------------------------------
