@@ -50,6 +50,8 @@ namespace VelvaVia
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.bgwExtract = new System.ComponentModel.BackgroundWorker();
             this.imageListAGY = new System.Windows.Forms.ImageList(this.components);
+            this.radSynergy = new System.Windows.Forms.RadioButton();
+            this.radAgility = new System.Windows.Forms.RadioButton();
             this.grpOptions.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox2)).BeginInit();
@@ -280,9 +282,35 @@ namespace VelvaVia
             this.imageListAGY.Images.SetKeyName(3, "image024.jpg");
             this.imageListAGY.Images.SetKeyName(4, "image025.jpg");
             // 
+            // radSynergy
+            // 
+            this.radSynergy.AutoSize = true;
+            this.radSynergy.Checked = true;
+            this.radSynergy.Location = new System.Drawing.Point(11, 102);
+            this.radSynergy.Name = "radSynergy";
+            this.radSynergy.Size = new System.Drawing.Size(64, 17);
+            this.radSynergy.TabIndex = 17;
+            this.radSynergy.TabStop = true;
+            this.radSynergy.Text = "Synergy";
+            this.radSynergy.UseVisualStyleBackColor = true;
+            this.radSynergy.CheckedChanged += new System.EventHandler(this.radSynergy_CheckedChanged);
+            // 
+            // radAgility
+            // 
+            this.radAgility.AutoSize = true;
+            this.radAgility.Location = new System.Drawing.Point(110, 102);
+            this.radAgility.Name = "radAgility";
+            this.radAgility.Size = new System.Drawing.Size(57, 17);
+            this.radAgility.TabIndex = 18;
+            this.radAgility.Text = "Agility";
+            this.radAgility.UseVisualStyleBackColor = true;
+            this.radAgility.CheckedChanged += new System.EventHandler(this.radAgility_CheckedChanged);
+            // 
             // cntMain
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
+            this.Controls.Add(this.radAgility);
+            this.Controls.Add(this.radSynergy);
             this.Controls.Add(this.btnSelect);
             this.Controls.Add(this.txtHelp);
             this.Controls.Add(this.btnHelpNext);
@@ -337,5 +365,7 @@ namespace VelvaVia
         private System.Windows.Forms.ToolTip toolTip1;
         private System.ComponentModel.BackgroundWorker bgwExtract;
         private System.Windows.Forms.ImageList imageListAGY;
+        private System.Windows.Forms.RadioButton radSynergy;
+        private System.Windows.Forms.RadioButton radAgility;
     }
 }
