@@ -26,6 +26,7 @@ namespace VelvaVia
         internal static Form MainWindow()
         {
             cntMain main = new cntMain();
+            // Just below the progress bar, whose lower edge is at 234 (219 + 15).
             main.Height = 240;
             Form window = new Form();
             window.Text = Application.ProductName + main.Text;
