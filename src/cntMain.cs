@@ -316,8 +316,8 @@ namespace VelvaVia
                     {
                         Thread.Sleep(500);
                         // From 50, one step per 500 ms reaches 100 after 50 steps, about 25 s,
-                        // which counts as a timeout. The worker is not cancelled; BW_Error only
-                        // suppresses the guide prompt.
+                        // which counts as a timeout. The worker is not cancelled; BW_Error
+                        // suppresses the guide prompt, and the wait below goes on until it ends.
                         if (progressBar1.Value < 100)
                             progressBar1.Value += 1;
                         else
@@ -330,6 +330,10 @@ namespace VelvaVia
                             break;
                         }
                     }
+                    // After a timeout the worker is still writing to the stick, so Create, the
+                    // ticker and the spinner stay off until it is done.
+                    while (BW_Running)
+                        Application.DoEvents();
                     bgwExtract.Dispose();
 
                     lblWaitForExtracting.Visible = false;
@@ -590,14 +594,14 @@ namespace VelvaVia
             // backslash in a path that starts with a drive letter.
             string tempFolder = BW_dest + Path.DirectorySeparatorChar + "t_zip" + Path.DirectorySeparatorChar;
 
-            // Removes a folder left by an earlier run, whose files would make extraction fail.
-            if (Directory.Exists(tempFolder))
-                Directory.Delete(tempFolder, true);
-
-            // Reset per run. The UI reads it only after BW_Running clears or times out.
+            // Reset per run. The UI reads it only after BW_Running clears.
             BW_Error = false;
             try
             {
+                // Removes a folder left by an earlier run, whose files would make extraction fail.
+                if (Directory.Exists(tempFolder))
+                    Directory.Delete(tempFolder, true);
+
                 //Perform extraction
                 System.IO.Compression.ZipFile.ExtractToDirectory(BW_source, tempFolder);
                 Extracted = true;
@@ -642,11 +646,20 @@ namespace VelvaVia
                 }
 
                 // Runs after a move failure too, so partly moved files stay and the rest are
-                // removed.
-                Directory.Delete(tempFolder, true);
+                // removed. The moved files are on the stick by now, so a folder left behind is
+                // reported but does not stop the guide.
+                try
+                {
+                    Directory.Delete(tempFolder, true);
+                }
+                catch (Exception Myerror)
+                {
+                    MessageBox.Show("Temporary folder will not delete\r\n" + tempFolder + "\r\nDetail\r\n" + Myerror.Message,
+                        "Files Extraction Error");
+                }
             }
 
-            // Must stay last: btnCreate_Click waits on this until progress reaches 100.
+            // Must stay last: btnCreate_Click waits on this.
             BW_Running = false;
         }
 

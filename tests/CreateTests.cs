@@ -1,4 +1,6 @@
+using System.Diagnostics;
 using System.IO;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -65,6 +67,30 @@ namespace StickBuilder.Tests
                 Assert.Equal(new[] { "firmware.bin", "version.txt" }, App.Files("E:"));
                 Assert.Empty(Directory.GetDirectories("E:"));
                 Assert.False(File.Exists("formStick.bat"));
+            }
+        }
+
+        [Fact]
+        public void CopyPastTheTimeoutKeepsCreateOffUntilTheStickIsWritten()
+        {
+            // The chosen ZIP is a FIFO: extraction waits, as on a slow stick, until the ZIP is
+            // written into it.
+            using (App app = WithStick("real.zip"))
+            {
+                Process.Start("mkfifo", "ReleaseZIPs/USB-R-412.zip").WaitForExit();
+                app.Run(
+                    () => app.Click("btnCreate"),
+                    () => App.Press(CopyQuestion, "Continue"),
+                    () => App.Press("USB stick Error", "OK"),
+                    () => App.Open("USB stick Error") == null,
+                    () =>
+                    {
+                        Assert.False(app.Get<Button>("btnCreate").Enabled);
+                        Task.Run(() => File.WriteAllBytes("ReleaseZIPs/USB-R-412.zip", File.ReadAllBytes("ReleaseZIPs/real.zip")));
+                        return true;
+                    },
+                    () => app.Get<Button>("btnCreate").Enabled);
+                Assert.Equal(new[] { "firmware.bin", "tool.exe", "version.txt" }, App.Files("E:"));
             }
         }
 
