@@ -171,6 +171,7 @@ namespace VelvaVia
                 {
                     dudStick.Text = "No Available Drives";
                     lblSelectStick.Text = "No Drive(s) Connected, insert into USB port";
+                    btnCreate.Enabled = false;
                     return false;
                 }
                 else
@@ -249,6 +250,7 @@ namespace VelvaVia
                     {
                         Application.DoEvents();
                     }
+                    proc.Dispose();
 
                     File.Delete(sFormFile);
                 }
@@ -353,7 +355,7 @@ namespace VelvaVia
                     }
                 }
             }
-            btnCreate.Enabled = true;
+            btnCreate.Enabled = (lblCurrentVersion.Text != NOTHING_SO_PICK && stick_count > 0);
             tmrTicker.Enabled = true;
             dudStick.Enabled = true;
 

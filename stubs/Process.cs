@@ -3,12 +3,13 @@
 // empties the stick's folder E: (see DriveInfo.cs), as a quick format does; any other line, such
 // as the maker's own tool, is not on this machine and is passed over.
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 
 namespace VelvaVia
 {
-    class Process
+    class Process : Component
     {
         ProcessStartInfo startInfo = new ProcessStartInfo();
 
